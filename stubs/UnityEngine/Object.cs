@@ -60,6 +60,9 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj) => SceneManager.destroyQueue.Add(obj);
+
+        public static T[] FindObjectsOfType<T>() where T : Component =>
+            GameObject.all.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
     }
 
     public class GameObject : Object
