@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, C, Escape }
+    public enum KeyCode { C, Escape }
     public enum WrapMode { Default, Once, Loop }
     public enum PrimitiveType { Sphere }
     public enum RuntimePlatform { LinuxPlayer, Android }

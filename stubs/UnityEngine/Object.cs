@@ -18,7 +18,6 @@ namespace UnityEngine
         public static implicit operator bool(Object obj) => obj is not null && obj.Alive;
         public static bool operator ==(Object a, Object b) => a ? (object)a == b : !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
