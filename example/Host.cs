@@ -11,6 +11,8 @@ public static class Host
     public const float Frame = 1 / 60f;
     public static bool quit;
 
+    static Host() => Application.quitting += () => quit = true;
+
     public static void Main(string[] args)
     {
         Start(args.Length > 0 ? int.Parse(args[0]) : 1920);
@@ -26,7 +28,6 @@ public static class Host
         quit = false;
         Scenes.Register();
         Screen.SetResolution(screenWidth, screenWidth * 9 / 16, true);
-        Application.quitting += () => quit = true;
         SceneManager.LoadScene("Menu");
         SceneManager.RunFrame(Frame);
     }
