@@ -88,17 +88,17 @@ public class LocalizationManager : MonoBehaviour
 
     public void LetsTranslate()
     {
-        int g = 0;
+        int langIndex = 0;
         if (lang == "rus")
         {
-            g = 1;
+            langIndex = 1;
         }
 
         foreach (Text t in textForTranslate)
         {
             if (t != null)
             {
-                t.text = list[t.name][g];
+                t.text = list[t.name][langIndex];
             }
         }
     }
