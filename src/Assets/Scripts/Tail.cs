@@ -63,8 +63,8 @@ public class Tail : MonoBehaviour
         
         if(withragdoll)
         {
-            Transform newRagdoll = (Instantiate(
-            ragdoll, transform.position, transform.rotation));
+            Transform newRagdoll = Instantiate(
+            ragdoll, transform.position, transform.rotation);
             CopyTransformsRecurse (transform, newRagdoll);
 
         }
