@@ -38,7 +38,7 @@ public static class Host
         switch (words.FirstOrDefault())
         {
             case "wait":
-                for (int frames = (int)Math.Round(Number(words[1]) * 60); frames > 0 && !quit; frames--)
+                for (int frames = (int)Math.Round(Number(words[1]) / Frame); frames > 0 && !quit; frames--)
                 {
                     SceneManager.RunFrame(Frame);
                 }
